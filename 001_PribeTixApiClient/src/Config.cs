@@ -18,14 +18,15 @@ namespace PribeTix.Api.Client
             LoadConfig("api_keyval_list", ref list);
             LoadConfig("api_keyval_get", ref get);
             LoadConfig("api_keyval_value", ref value);
+            LoadConfig("api_keyval_exist", ref exist);
             LoadConfig("api_keyval_add", ref add);
             LoadConfig("api_keyval_update", ref update);
+            LoadConfig("api_keyval_addorupdate", ref addorupdate);
             LoadConfig("api_keyval_delete", ref delete);
         }
 
         /// <summary>
-        /// Defaults used when no matching appSettings key is found; only the keys read in the
-        /// static constructor can override them.
+        /// Defaults used when no matching appSettings key is found.
         /// </summary>
         private static string list = "http://kvstore.example/keyvalue";
         private static string get = "http://kvstore.example/keyvalue/get";
