@@ -18,8 +18,9 @@ namespace Example
             var request = new HttpRequest("", "http://localhost/", "");
             request.Cookies.Add(cookie);
             Console.WriteLine("cookie read: " + new HttpRequestWrapper(request).AESCookie_Get("user", "name"));
-            new HttpResponseWrapper(response).Cookie_Delete("user");
-            Console.WriteLine("cookie deleted, expires " + response.Cookies["user"].Expires);
+            var deleted = new HttpResponse(new StringWriter());
+            new HttpResponseWrapper(deleted).Cookie_Delete("user");
+            Console.WriteLine("cookie deleted, expires " + deleted.Cookies["user"].Expires);
 
             var helper = new KeyValueHelper();
             Console.WriteLine("add city: " + helper.Add(new KeyValue { Key = "city", Value = "Oslo" }));
