@@ -43,9 +43,11 @@ namespace Tests
         }
 
         [Fact]
-        public void GetOfAnAbsentCookieIsNull()
+        public void GetOfAnAbsentCookieOrEntryIsNull()
         {
             Assert.Null(RequestWith(null).AESCookie_Get("user", "name"));
+            Assert.Null(RequestWith(new HttpCookie("user", "vi=ABCDEFGHIJKLMNOP")).AESCookie_Get("user", "name"));
+            Assert.Null(RequestWith(new HttpCookie("user", "name=AAAA")).AESCookie_Get("user", "name"));
         }
 
         [Fact]

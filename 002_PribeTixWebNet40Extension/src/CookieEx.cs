@@ -40,7 +40,7 @@ namespace PribeTix.Web.Net40.Extension
         /// <returns></returns>
         public static string AESCookie_Get(this HttpRequestBase request, string name, string key)
         {
-            if (request.Cookies[name] != null)
+            if (request.Cookies[name]?.Values[key] != null && request.Cookies[name].Values[AES_VI_KEY] != null)
             {
                 var val_Cypher = request.Cookies[name].Values[key].ToString();
                 var vi = request.Cookies[name].Values[AES_VI_KEY].ToString();
