@@ -42,10 +42,9 @@ namespace PribeTix.Web.Net40.Extension
         {
             if (request.Cookies[name]?.Values[key] != null && request.Cookies[name].Values[AES_VI_KEY] != null)
             {
-                var val_Cypher = request.Cookies[name].Values[key].ToString();
-                var vi = request.Cookies[name].Values[AES_VI_KEY].ToString();
-                var val = AESEncrypt.Decrypt(val_Cypher, AES_Password, vi);
-                return val;
+                var val_Cypher = request.Cookies[name].Values[key];
+                var vi = request.Cookies[name].Values[AES_VI_KEY];
+                return AESEncrypt.Decrypt(val_Cypher, AES_Password, vi);
             }
             return null;
         }
